@@ -20,7 +20,7 @@ public class ShowDisplay : MonoBehaviour
             Display[i].SetActive(false);
         }
         // Panel 0 is date dependent: after each cutoff date it redirects to a later panel (2, then
-        // 5).
+        // 5), and the redirected panel alone stays shown.
         if (id == 0)
         {
             if (currTime > new DateTime(2017, 8, 20))
@@ -28,6 +28,9 @@ public class ShowDisplay : MonoBehaviour
 
             if (currTime > new DateTime(2017, 9, 25))
                 ShowDisplayByID(5);
+
+            if (currTime > new DateTime(2017, 8, 20))
+                return;
         }
 
         // Id 1 shows the panel chosen by DisplayID, only when NetworkCheck on "_MAIN" reports

@@ -69,6 +69,7 @@ public class StrechManager : MonoBehaviour {
         Progress.GetComponent<CanvasRenderer>().SetAlpha(0.0f);
 
         FinishLimbs.SetActive(false);
+        climbing = true;
     }
 
     // Update is called once per frame
