@@ -35,7 +35,7 @@ namespace UnityEngine
             DG.Tweening.DOTween.Clear();
             sceneToLoad = null;
             now = 0;
-            Time.time = Time.deltaTime = 0;
+            Time.deltaTime = 0;
             SceneManager.Open(sceneName, true);
         }
 
@@ -44,7 +44,6 @@ namespace UnityEngine
             frame++;
             now += deltaTime;
             Time.deltaTime = deltaTime;
-            Time.time = (float)now;
             foreach (MonoBehaviour b in Behaviours().Where(b => !b.started))
                 if (b.isActiveAndEnabled) { b.started = true; Call(b, "Start"); }
             foreach (MonoBehaviour b in Behaviours().Where(b => b.started)) if (b.isActiveAndEnabled) Call(b, "Update");
