@@ -147,7 +147,7 @@ public class LimbsManager : MonoBehaviour {
 			g.SetActive(true);
 		}
 
-		SeesawHands.SetActive(false);
+		SeesawHands.SetActive(true);
 	}
 
 

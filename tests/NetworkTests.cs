@@ -45,7 +45,7 @@ public class NetworkTests
         New("videos");
         Web.Serve(Cdn + "clips.json", "{\"result\":[" + string.Join(",", new[] { "flat", "360", "flat" }.Select((type, i) =>
             $"{{\"title\":\"Clip {i}\",\"type\":\"{type}\",\"imagepath\":\"img/{i}.png\",\"mediapath\":\"media/{i}.mp4\"}}")) + "]}");
-        for (int i = 0; i < 3; i++) Web.Serve(Cdn + $"img/{i}.png", Png);
+        for (int i = 0; i < 3; i++) Web.Serve(Cdn + $"img/{i}.png", Png.Select((b, k) => k == 19 ? (byte)(i + 1) : b).ToArray());
         Go("cam", new Vector3(0, 0, -1));
         VideoLoaderPlayer player = Add<VideoLoaderPlayer>("Catalogue");
         player.baseURL = Cdn;
@@ -75,7 +75,7 @@ public class NetworkTests
         Assert.Equal(new[] { "Clip 0", "Clip 1", "Clip 2" }, player.AllTeasers.Select(t => t.transform.Find("Canvas/TextTitle").GetComponent<Text>().text));
         Assert.Equal(new[] { false, true, false }, player.AllTeasers.Select(t => t.transform.Find("Canvas/360Icon").gameObject.activeSelf));
         Assert.Equal(new[] { true, true, false }, player.AllTeasers.Select(t => t.activeSelf));
-        Assert.Equal(1, player.AllTeasers[0].transform.Find("Image").GetComponent<Renderer>().material.GetTexture("_MainTex").width);
+        Assert.Equal(new[] { 1, 2, 3 }, player.AllTeasers.Select(t => t.transform.Find("Image").GetComponent<Renderer>().material.GetTexture("_MainTex").width));
         Assert.Equal(Cdn + "media/0.mp4", player.myPlayer.url);
         Assert.True(player.Environment.activeSelf && !player.Sphere.activeSelf);
 

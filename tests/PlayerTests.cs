@@ -120,7 +120,7 @@ public class PlayerTests
         Assert.Equal(new[] { 3f, 1.8f, 5f, 3f }, selectors.Select(s => s.ReachRadius));
 
         limbs.SetMode("beam");
-        Assert.True(limbs.Feet.All(g => g.activeSelf) && player.GetComponent<Rigidbody>().isKinematic);
+        Assert.True(limbs.Feet.All(g => g.activeSelf) && limbs.SeesawHands.activeSelf && player.GetComponent<Rigidbody>().isKinematic);
     }
 
     [Fact]

@@ -107,7 +107,7 @@ public class ViewTests
     }
 
     [Fact]
-    public void AMenuItemShowsClicksWhileEnabled()
+    public void AMenuItemFillsItsBarAndShowsClicksWhileEnabled()
     {
         New("studio");
         GameObject go = Go("Item", typeof(Renderer), typeof(VRInteractiveItem));
@@ -117,8 +117,14 @@ public class ViewTests
         Set(item, "m_Renderer", go.GetComponent<Renderer>());
         Set(item, "m_ClickedMaterial", clicked);
         Set(item, "m_DoubleClickedMaterial", doubleClicked);
+        Image bar = Add<Image>("Bar");
+        bar.fillAmount = 0;
+        Set(item, "m_SelectionBar", bar);
         Frames(1);
         VRInteractiveItem gaze = go.GetComponent<VRInteractiveItem>();
+        gaze.Over();
+        Frames(25);
+        Assert.Equal(1f, bar.fillAmount);
         gaze.Click();
         Assert.Same(clicked, go.GetComponent<Renderer>().material);
         gaze.DoubleClick();

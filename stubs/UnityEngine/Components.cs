@@ -91,6 +91,8 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, object> properties = new Dictionary<string, object>();
+        public Material() { }
+        public Material(Material source) => properties = new Dictionary<string, object>(source.properties);
         public bool HasProperty(string name) => properties.ContainsKey(name);
         public float GetFloat(string name) => properties.TryGetValue(name, out object v) && v is float f ? f : 0;
         public void SetFloat(string name, float value) => properties[name] = value;
@@ -101,8 +103,15 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
-        public Material material;
-        public Material sharedMaterial { get => material; set => material = value; }
+        [SerializeField] Material shared;
+        bool own;
+        // The first read gives this renderer its own copy of the shared material; clones keep the shared one.
+        public Material material
+        {
+            get { if (!own && shared != null) { shared = new Material(shared); own = true; } return shared; }
+            set { shared = value; own = true; }
+        }
+        public Material sharedMaterial { get => shared; set { shared = value; own = false; } }
     }
 
     [Flags] public enum DepthTextureMode { None = 0, Depth = 1 }
