@@ -24,13 +24,14 @@ public class ShowDisplay : MonoBehaviour
         if (id == 0)
         {
             if (currTime > new DateTime(2017, 8, 20))
+            {
                 ShowDisplayByID(2);
 
-            if (currTime > new DateTime(2017, 9, 25))
-                ShowDisplayByID(5);
+                if (currTime > new DateTime(2017, 9, 25))
+                    ShowDisplayByID(5);
 
-            if (currTime > new DateTime(2017, 8, 20))
                 return;
+            }
         }
 
         // Id 1 shows the panel chosen by DisplayID, only when NetworkCheck on "_MAIN" reports
