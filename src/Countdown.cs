@@ -113,7 +113,7 @@ public class Countdown : MonoBehaviour {
 		if (BurgerTimer != null)
 		{
 			BurgerTimer.SetActive(true);
-			GameTimer.GetComponent<BurgerTimer>().running = true;
+			BurgerTimer.GetComponent<BurgerTimer>().running = true;
 		}
 
 		PlayerPrefs.SetString("JustDied", "false");

@@ -54,7 +54,7 @@ public class Hand : MonoBehaviour {
 		
 	public void MoveUp()
 	{
-		// inMotion blocks new steps until WaitTillDoneMoving clears it 1.3 s later.
+		// inMotion blocks new steps until WaitTillDoneMoving clears it 1.4 s later, when the step ends.
 		if (!inMotion && CanMove())
 		{
 			// Above y 9.5 the player climbs onto the top instead of taking another step.
@@ -110,7 +110,7 @@ public class Hand : MonoBehaviour {
 	}
 	IEnumerator WaitTillDoneMoving()
 	{
-		yield return new WaitForSeconds(1.3f);
+		yield return new WaitForSeconds(1.4f);
 		inMotion = false;
 	}
 

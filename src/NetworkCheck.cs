@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.IO;
 using System.Net;
+using System.Threading.Tasks;
 
 using UnityEngine.SceneManagement;
 using VRStandardAssets.Examples;
@@ -21,7 +22,7 @@ public class NetworkCheck : MonoBehaviour {
 	public float repeatCheck = 5.0f;
 
 	/// <summary>
-	/// Blocks the main thread until the reply arrives. Returns the first 80 characters of a
+	/// Blocks the calling thread until the reply arrives. Returns the first 80 characters of a
 	/// successful reply, and an empty string on any exception or other status.
 	/// </summary>
 	public string GetHtmlFromUri(string resource)
@@ -67,9 +68,12 @@ public class NetworkCheck : MonoBehaviour {
 		InvokeRepeating("CheckNow", 1f, repeatCheck);
 	}
 
-	void CheckNow() 
+	async void CheckNow() 
 	{
-		string htmlText = GetHtmlFromUri("http://google.com");
+		// The request waits off the main thread, so a slow or missing connection freezes no frame;
+		// the rest runs back on the main thread, unless this object is gone by then.
+		string htmlText = await Task.Run(() => GetHtmlFromUri("http://google.com"));
+		if (this == null) return;
 		if (htmlText == string.Empty)
 		{
 			Debug.Log("Connection Not Found");

@@ -171,8 +171,8 @@ public class StrengthManager : MonoBehaviour {
         Vector3 RightPos = new Vector3(0.41f, 3.911f, finish.z);
         Vector3 LeftPos = new Vector3(-0.12f, 3.911f, finish.z);
 
-        RightRing.DOJump(LeftPos, 0.7f, 1, 0.4f, false);
-        LeftRing.DOJump(RightPos, 0.7f, 1, 0.4f, false);
+        RightRing.DOJump(RightPos, 0.7f, 1, 0.4f, false);
+        LeftRing.DOJump(LeftPos, 0.7f, 1, 0.4f, false);
     }
 
 }

@@ -109,8 +109,8 @@ public class ClimbTests
         Assert.False(manager.hanging);
         Frames(25);
         Near(new Vector3(0, 4.6f, 20), manager.m_CameraParent.position);
-        Near(new Vector3(-0.12f, 3.911f, 20), manager.RightRing.position);
-        Near(new Vector3(0.41f, 3.911f, 20), manager.LeftRing.position);
+        Near(new Vector3(0.41f, 3.911f, 20), manager.RightRing.position);
+        Near(new Vector3(-0.12f, 3.911f, 20), manager.LeftRing.position);
     }
 
     // The tower: hands 1.9 above the feet, the climbing hand, the finish and the bumper.

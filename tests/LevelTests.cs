@@ -29,9 +29,9 @@ public class LevelTests
         GameObject progressbar = Go("Progressbar");
         Selector selector = PlayerTests.Selectable("Button", new Vector3(0, 2, 1));
         countdown.InteractiveItemsInThisScene.Add(selector);
-        GameObject timers = Go("GameTimer", typeof(GameTimer), typeof(BurgerTimer));
-        BurgerTimer burger = timers.GetComponent<BurgerTimer>();
-        burger.Counter = Go("GameTimeCountdown", typeof(RectTransform), typeof(Text));
+        GameObject timers = Go("GameTimer", typeof(GameTimer));
+        BurgerTimer burger = Go("GameTimeCountdown", typeof(RectTransform), typeof(Text), typeof(BurgerTimer)).GetComponent<BurgerTimer>();
+        burger.Counter = burger.gameObject;
         PlayerPrefs.SetString("JustDied", "true");
         Frames(1, 0.1f);
         Assert.False(selector.enabled || progressbar.activeSelf || burger.Counter.activeSelf || tower.started);

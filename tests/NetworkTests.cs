@@ -22,18 +22,21 @@ public class NetworkTests
         network.isOnline = true;
         PlayerPrefs.SetFloat("Time2", 42);
         Frames(3, 0.5f);
-        Assert.False(network.isOnline);
+        Assert.True(network.isOnline);
+        Until(() => !network.isOnline);
         Assert.Equal("Datenverbindung erforderlich!", network.WarningVideo.text);
         Assert.Equal(42f, PlayerPrefs.GetFloat("Time2"));
 
         Web.Serve("http://google.com/", "<!doctype html><html itemscope=\"\" itemtype=\"http://schema.org/WebPage\" lang=\"de\"><head></head></html>");
         Frames(10, 0.5f);
-        Assert.True(network.isOnline);
+        Until(() => network.isOnline);
         Assert.Equal("", network.WarningVideo.text);
         Assert.True(Enumerable.Range(0, 4).All(level => PlayerPrefs.HasKey("Time" + level) && PlayerPrefs.GetFloat("Time" + level) == 0));
 
         PlayerPrefs.SetFloat("Time2", 42);
+        network.WarningVideo.text = "?";
         Frames(10, 0.5f);
+        Until(() => network.WarningVideo.text == "");
         Assert.Equal(42f, PlayerPrefs.GetFloat("Time2"));
     }
 

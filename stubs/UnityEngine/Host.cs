@@ -2,10 +2,12 @@
 // Host.Press presses a key for the next frame, Host.Reset starts an empty scene.
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
+using System.Threading;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -13,6 +15,16 @@ namespace UnityEngine
     public static class Host
     {
         class Timer { public MonoBehaviour owner; public string method; public double due; public float repeat; }
+
+        // Unity's main-thread context: what a script awaits resumes in a later frame, on the loop.
+        class MainThread : SynchronizationContext
+        {
+            readonly ConcurrentQueue<(SendOrPostCallback, object)> posted = new ConcurrentQueue<(SendOrPostCallback, object)>();
+            public override void Post(SendOrPostCallback d, object state) => posted.Enqueue((d, state));
+            public void Run() { while (posted.TryDequeue(out var p)) p.Item1(p.Item2); }
+        }
+
+        static readonly MainThread mainThread = new MainThread();
 
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Timer> timers = new List<Timer>();
@@ -41,6 +53,13 @@ namespace UnityEngine
 
         public static void Frame(float deltaTime)
         {
+            SynchronizationContext outer = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(mainThread);
+            try { Loop(deltaTime); } finally { SynchronizationContext.SetSynchronizationContext(outer); }
+        }
+
+        static void Loop(float deltaTime)
+        {
             frame++;
             now += deltaTime;
             Time.deltaTime = deltaTime;
@@ -61,6 +80,7 @@ namespace UnityEngine
                     Call(t.owner, t.method);
                 }
             }
+            mainThread.Run();
             DG.Tweening.DOTween.Update(deltaTime);
             foreach (Rigidbody rb in Components<Rigidbody>().Where(r => !r.isKinematic)) rb.transform.position += rb.velocity * deltaTime;
             foreach (MonoBehaviour b in Behaviours().Where(b => b.started)) if (b.isActiveAndEnabled) Call(b, "LateUpdate");
