@@ -27,15 +27,13 @@ public class BarJumper : MonoBehaviour {
 		lm.SetMode("bars");
 		GetComponent<BeamWalker>().FinishWalking();
 		target = t;
-		Vector3 rightHandOffset = new Vector3(0.3f, 0.09f, 0f);
-		Vector3 leftHandOffset = new Vector3(-0.3f, 0.09f, 0f);
 		Vector3 offset = new Vector3(0, -0.6f, -0.5f);
 
 		// Once onBar is set, only the body jumps. The hands jump only after the first jump, from
 		// the ground, completes.
 		if(onBar){ transform.DOJump(t.position+offset, 0.3f, 1, jumpTime);}
 		else{
-			Sequence s = transform.DOJump(t.position+offset, 0.3f, 1, jumpTime).OnComplete(JumpHands);
+			transform.DOJump(t.position+offset, 0.3f, 1, jumpTime).OnComplete(JumpHands);
 		}
 
 		// Reset every bar to radius 3 first, so only the bar just jumped to keeps the small 0.1
@@ -49,7 +47,6 @@ public class BarJumper : MonoBehaviour {
 	void JumpHands(){
 		Vector3 rightHandOffset = new Vector3(0.3f, 0.09f, 0f);
 		Vector3 leftHandOffset = new Vector3(-0.3f, 0.09f, 0f);
-		Vector3 offset = new Vector3(0, -0.6f, -0.5f);
 		// The hands land 0.3 to each side of the bar and 0.09 above it.
 		RightHand.DOJump(target.position + rightHandOffset, 0.3f, 1, jumpTime);
 		LeftHand.DOJump(target.position + leftHandOffset, 0.3f, 1, jumpTime);

@@ -81,9 +81,7 @@ public class Cyllinder : MonoBehaviour {
 	{
 		float x = (m_RightRing.position.z + m_LeftRing.position.z) / 2;
 		float y = (m_RightRing.position.y + m_LeftRing.position.y) / 2 - 0.5f;
-		float dy = m_RightRing.position.y - prevPos.y;
 		Vector3 targetPos = new Vector3(m_CameraParent.position.x, y, x);
-		float dist = x - m_CameraParent.position.x;
 
 		if (m_CameraParent.position != targetPos)
 		{

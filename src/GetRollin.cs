@@ -32,11 +32,10 @@ public class GetRollin : MonoBehaviour {
 	{
 		if (woke)
 		{
-			Quaternion identity = Quaternion.identity;
 			Quaternion camRotation = Camera.rotation;
 			// Undoing the turn from world forward to the view direction leaves only the camera's
 			// roll about its own axis.
-			Quaternion rotateShortest = Quaternion.Inverse(Quaternion.FromToRotation(identity * Vector3.forward, camRotation * Vector3.forward));
+			Quaternion rotateShortest = Quaternion.Inverse(Quaternion.FromToRotation(Vector3.forward, camRotation * Vector3.forward));
 			Quaternion horizontLook = (rotateShortest * camRotation);
 			// just for z rotation
 

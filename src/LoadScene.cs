@@ -5,9 +5,6 @@ public class LoadScene : MonoBehaviour {
 
     public string SceneName;
     public bool requiresNetwork;
-
-    public LoadScene()
-    {}
 	
 	public void GoToScene()
     {

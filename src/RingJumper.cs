@@ -43,8 +43,6 @@ public class RingJumper : MonoBehaviour
         float camPosX = (RightRing.position.x) - 0.5f;
         Vector3 CamWantedPos = new Vector3(camPosX, hangingHeight, avgRings);
 
-        float diff = avgRings - transform.position.x;
-        CamWantedPos = new Vector3(camPosX , hangingHeight, avgRings);
         // Acceleration mode ignores mass and scales with distance, so the pull eases in. For
         // example, being 1 unit away gives 30 units/s².
         rb.AddForce((CamWantedPos - transform.position)*30, ForceMode.Acceleration);
@@ -77,17 +75,12 @@ public class RingJumper : MonoBehaviour
                 rCylNum = num + 1;
                 lCylNum = num;
             }
-            
-            Vector3 jumpOffset = new Vector3(0,0,0);
-
-            Vector3 moveOver = (r_t.position + l_t.position)/2;
-            Vector3 sideOffset = new Vector3(-0.3f, -0.4f, 0);
 
             RightRing.DORotate(new Vector3(180, 90, 180), 0.1f);
             LeftRing.DORotate(new Vector3(180, 90, 180), 0.1f);
 
-            RightRing.DOJump(r_t.position + jumpOffset, 0.3f, 1, 0.1f);
-            LeftRing.DOJump(l_t.position + jumpOffset, 0.3f, 1, 0.1f);
+            RightRing.DOJump(r_t.position, 0.3f, 1, 0.1f);
+            LeftRing.DOJump(l_t.position, 0.3f, 1, 0.1f);
 
             afx.PlayClip("GrabForRing");
             lm.SetMode("rings");

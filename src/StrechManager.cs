@@ -49,7 +49,7 @@ public class StrechManager : MonoBehaviour {
     {
         Limbs = GameObject.Find("limbs").GetComponent<Transform>();
         FinishLimbs = GameObject.Find("FinishLimbs");
-        CameraTransform = (Transform)Camera.GetComponent<Transform>();
+        CameraTransform = Camera.GetComponent<Transform>();
         handRightFinisher = GameObject.Find("handRightFinisher").GetComponent<Transform>();
         FinishScreen = GameObject.Find("FinishScreen");
         source = GameObject.Find("cam").GetComponent<AudioSource>();
@@ -265,8 +265,6 @@ public class StrechManager : MonoBehaviour {
         else
         {
             finishY = Camera.transform.localEulerAngles.x;
-
-            bool isNumberSwitching = startY < 0 && finishY > 0;
 
             if (sumY > speed)
             {

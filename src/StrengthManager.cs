@@ -144,12 +144,7 @@ public class StrengthManager : MonoBehaviour {
 
         float meanControllerZ = (RightRing.position.z + LeftRing.position.z) / 2;
         float meanControllerY = (RightRing.position.y + LeftRing.position.y) / 2 - 0.5f;
-        Vector3 newPos = new Vector3(m_CameraParent.position.x, meanControllerY, meanControllerZ);
-
-
-        float dZ = meanControllerZ - m_CameraParent.position.x;
-
-        newPos = new Vector3(0.154f, meanControllerY, meanControllerZ);
+        Vector3 newPos = new Vector3(0.154f, meanControllerY, meanControllerZ);
         rb.AddForce((newPos - m_CameraParent.position) * 30, ForceMode.Acceleration);
 
 

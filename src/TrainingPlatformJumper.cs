@@ -52,11 +52,6 @@ public class TrainingPlatformJumper : MonoBehaviour {
         Vector3 LFoot = new Vector3(0, -0.05f, -0.2f);
         Vector3 lFoot = new Vector3(0, 0.1f, -0.2f);
 
-        bool faceRight = false;
-        if (this.transform.position.x<Platform.position.x)
-        {
-            faceRight = true;
-        }
         transform.DOJump(Platform.position + target, 0.1f, 1, 0.15f, false);
         afx.PlayClipDelayed("LandOnPlatform", 0.2f);
 

@@ -67,7 +67,6 @@ public class VideoLoaderPlayer : MonoBehaviour
                 Debug.Log("Entries received: " + maxClips.ToString());
             }
 
-            string url = baseURL + entrys["result"][0]["imagepath"].ToString();
             CreateAndLoadTeaser();
 
         }
@@ -247,7 +246,7 @@ public class VideoLoaderPlayer : MonoBehaviour
 
     IEnumerator Playback360Video()
     {
-        myPlayer360.url = baseURL + entrys["result"][curPos]["mediapath"].ToString(); ;
+        myPlayer360.url = baseURL + entrys["result"][curPos]["mediapath"].ToString();
         print(myPlayer360.url);
 
         myPlayer360.Prepare();
