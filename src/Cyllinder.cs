@@ -79,9 +79,9 @@ public class Cyllinder : MonoBehaviour {
 
 	void TranslateCamera()
 	{
-		float x = (m_RightRing.position.z + m_LeftRing.position.z) / 2;
+		float z = (m_RightRing.position.z + m_LeftRing.position.z) / 2;
 		float y = (m_RightRing.position.y + m_LeftRing.position.y) / 2 - 0.5f;
-		Vector3 targetPos = new Vector3(m_CameraParent.position.x, y, x);
+		Vector3 targetPos = new Vector3(m_CameraParent.position.x, y, z);
 
 		if (m_CameraParent.position != targetPos)
 		{
@@ -116,24 +116,23 @@ public class Cyllinder : MonoBehaviour {
 	{
 		prevPos = m_RightRing.position;
 
-		Vector3 r = Hand.transform.position; //Hand pos
 		// Worked offsets: the hand goes first to its own position plus (0.28, -0.01, 0.07). Next
 		// it goes to the cylinder plus (0.28, -0.11, 0.07). It settles at the cylinder plus (0,
 		// -0.1, 0.05).
 		Vector3 difference = new Vector3(0.28f, -0.01f, 0.07f); //distance from which hand reaches forward before moving up
-		Vector3 tmp = r + difference;
+		Vector3 closeUp = Hand.position + difference;
 		Vector3 target = transform.position + new Vector3(0, -0.1f, 0) + difference; //ninimum in between clicked cyllinder
-		Vector3 res = target - difference + new Vector3(0, 0, 0.05f); //shifted to return
+		Vector3 hangingPos = target - difference + new Vector3(0, 0, 0.05f); //shifted to return
 
 		Sequence mySequence = DOTween.Sequence();
 
 		// Runs 0.4 + 0.3 + 0.4 s = 1.1 s. The last rotation (0.4 s) outlasts its joined 0.2 s
 		// move.
 		mySequence
-			.Append(Hand.DOMove(tmp, 0.4f, false))
+			.Append(Hand.DOMove(closeUp, 0.4f, false))
 			.Join(Hand.DORotate(new Vector3(30, 90, 0), 0.4f, RotateMode.Fast))
 			.Append(Hand.DOMove(target, 0.3f, false))
-			.Append(Hand.DOMove(res, 0.2f, false))
+			.Append(Hand.DOMove(hangingPos, 0.2f, false))
 			.Join(Hand.DORotate(new Vector3(0, 90, 0), 0.4f, RotateMode.Fast));
 
 	}

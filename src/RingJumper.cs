@@ -106,14 +106,14 @@ public class RingJumper : MonoBehaviour
         }
     }
 
-	void MoveRing(Transform Hand, Transform destiantion)
+	void MoveRing(Transform Hand, Transform destination)
 	{
         Vector3 initPos = Hand.position;
         Vector3 sideOffset = new Vector3(-0.28f, -0.01f, 0.07f);
 
         Vector3 closeUp = initPos + sideOffset;
 
-        Vector3 destPos = destiantion.position + new Vector3(0, -0.1f, 0) + sideOffset;
+        Vector3 destPos = destination.position + new Vector3(0, -0.1f, 0) + sideOffset;
 
         Vector3 hangingPos = destPos - sideOffset + new Vector3(0, 0, 0.05f);
 

@@ -252,7 +252,7 @@ public class StrechManager : MonoBehaviour {
     /// </summary>
     void WatchHeadRotation()
     {
-        float speed = 200;
+        float nodThreshold = 200;
 
         if (sumT < 0.3f)
         {
@@ -266,7 +266,7 @@ public class StrechManager : MonoBehaviour {
         {
             finishY = Camera.transform.localEulerAngles.x;
 
-            if (sumY > speed)
+            if (sumY > nodThreshold)
             {
                 float dist = sumY / 300;
                 JumpUp(dist);

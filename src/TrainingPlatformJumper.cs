@@ -45,12 +45,12 @@ public class TrainingPlatformJumper : MonoBehaviour {
         Platform.gameObject.GetComponent<Selector>().ReachRadius = 0.01f;
 
         Vector3 target = new Vector3(0, 1.6f, 0);
-        Vector3 RFoot = new Vector3(0, -0.1f, 0.3f);
-        // Capitalised and lower-case foot offsets are separate poses: the lower-case pair is used
-        // when the platform's rotation.x is not positive.
-        Vector3 rFoot = new Vector3(0, 0.12f, 0.3f);
-        Vector3 LFoot = new Vector3(0, -0.05f, -0.2f);
-        Vector3 lFoot = new Vector3(0, 0.1f, -0.2f);
+        Vector3 rightFootLow = new Vector3(0, -0.1f, 0.3f);
+        // Each side has a low and a high foot offset: a platform whose rotation.x is positive takes
+        // the low right and high left pair, any other the high right and low left pair.
+        Vector3 rightFootHigh = new Vector3(0, 0.12f, 0.3f);
+        Vector3 leftFootLow = new Vector3(0, -0.05f, -0.2f);
+        Vector3 leftFootHigh = new Vector3(0, 0.1f, -0.2f);
 
         transform.DOJump(Platform.position + target, 0.1f, 1, 0.15f, false);
         afx.PlayClipDelayed("LandOnPlatform", 0.2f);
@@ -69,15 +69,15 @@ public class TrainingPlatformJumper : MonoBehaviour {
         {
             if (Platform.rotation.x > 0)
             {
-                RightFoot.DOJump(Platform.position + RFoot, 0.7f, 1, 0.4f);
-                LeftFoot.DOJump(Platform.position + lFoot, 0.7f, 1, 0.4f);
+                RightFoot.DOJump(Platform.position + rightFootLow, 0.7f, 1, 0.4f);
+                LeftFoot.DOJump(Platform.position + leftFootHigh, 0.7f, 1, 0.4f);
                 RightFoot.DORotate(new Vector3(0, SignCorrect, -20), 0.2f);
                 LeftFoot.DORotate(new Vector3(0, SignCorrect, -20), 0.2f);
             }
             else
             {
-                RightFoot.DOJump(Platform.position + rFoot, 0.7f, 1, 0.4f);
-                LeftFoot.DOJump(Platform.position + LFoot, 0.7f, 1, 0.4f);
+                RightFoot.DOJump(Platform.position + rightFootHigh, 0.7f, 1, 0.4f);
+                LeftFoot.DOJump(Platform.position + leftFootLow, 0.7f, 1, 0.4f);
                 RightFoot.DORotate(new Vector3(0, SignCorrect, 20), 0.2f);
                 LeftFoot.DORotate(new Vector3(0, SignCorrect, 20), 0.2f);
             }
@@ -88,15 +88,15 @@ public class TrainingPlatformJumper : MonoBehaviour {
             {
                 // For this direction the feet swap offsets, so the left foot takes the right-foot
                 // pose and the right foot the left-foot pose.
-                LeftFoot.DOJump(Platform.position + RFoot, 0.7f, 1, 0.4f);
-                RightFoot.DOJump(Platform.position + lFoot, 0.7f, 1, 0.4f);
+                LeftFoot.DOJump(Platform.position + rightFootLow, 0.7f, 1, 0.4f);
+                RightFoot.DOJump(Platform.position + leftFootHigh, 0.7f, 1, 0.4f);
                 RightFoot.DORotate(new Vector3(0, SignCorrect, 20), 0.2f);
                 LeftFoot.DORotate(new Vector3(0, SignCorrect, 20), 0.2f);
             }
             else
             {
-                LeftFoot.DOJump(Platform.position + rFoot, 0.7f, 1, 0.4f);
-                RightFoot.DOJump(Platform.position + LFoot, 0.7f, 1, 0.4f);
+                LeftFoot.DOJump(Platform.position + rightFootHigh, 0.7f, 1, 0.4f);
+                RightFoot.DOJump(Platform.position + leftFootLow, 0.7f, 1, 0.4f);
                 RightFoot.DORotate(new Vector3(0, SignCorrect, -20), 0.2f);
                 LeftFoot.DORotate(new Vector3(0, SignCorrect, -20), 0.2f);
             }
